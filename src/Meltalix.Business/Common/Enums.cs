@@ -2,8 +2,7 @@ namespace Common.Enums
 {
     public enum TypRejestruView
     {
-        Sprzedazy,
-        Zakupu
+        Sprzedazy
     }
 
     public enum DaneFakturyStatus
