@@ -47,24 +47,24 @@ namespace Meltalix.EVA.Tests
         [Fact]
         public void Start_SendsActiveEvaClientsFromOptima()
         {
-            string dir = Guid.NewGuid().ToString("N");
+            string company = Guid.NewGuid().ToString("N");
             using TempDb db = new TempDb();
             using EvaApiServer api = new EvaApiServer();
             Workers row = db.Add(new Workers { UserFk = "ADMIN", PassFk = PassFk });
-            AddClient(db, dir + "B", "EVA-B", "inne", true, true);
-            AddClient(db, dir + "C", null, "haslo1", true, true);
-            AddClient(db, dir + "A", "EVA-A", "haslo1", true, true);
-            AddClient(db, dir + "D", "EVA-D", "haslo1", true, false);
-            AddClient(db, dir + "E", "EVA-E", "haslo1", false, true);
+            AddClient(db, company + "B", "EVA-B", "inne", true, true);
+            AddClient(db, company + "C", null, "haslo1", true, true);
+            AddClient(db, company + "A", "EVA-A", "haslo1", true, true);
+            AddClient(db, company + "D", "EVA-D", "haslo1", true, false);
+            AddClient(db, company + "E", "EVA-E", "haslo1", false, true);
             ContextApp.EvaApiPassword = EvaApiServer.Password;
 
             (WorkerResult result, string log) = Run(db, row, api.Url);
 
             Assert.True(result.Success);
-            Assert.Contains("Błąd SendOne [" + dir + "B] ", log);
-            Assert.Contains("Brak Kaspar API identyfikaotra dla klienta [" + dir + "C]", log);
+            Assert.Contains("Błąd SendOne [" + company + "B] ", log);
+            Assert.Contains("Brak Kaspar API identyfikaotra dla klienta [" + company + "C]", log);
             JsonElement client = Assert.Single(api.Get("clients"));
-            Assert.Equal("{\"EvaApiId\":\"EVA-A\",\"Nazwa\":\"Firma " + dir + "A\",\"Nip\":\"5250001234\"}", client.GetRawText());
+            Assert.Equal("{\"EvaApiId\":\"EVA-A\",\"Nazwa\":\"Firma " + company + "A\",\"Nip\":\"5250001234\"}", client.GetRawText());
             JsonElement invoice = Assert.Single(api.Get("invoices"));
             Assert.Equal(("EVA-A", "FV/1/2026", 123.45m), (invoice.GetProperty("EvaApiId").GetString(),
                 invoice.GetProperty("Numer").GetString(), invoice.GetProperty("Brutto").GetDecimal()));
@@ -73,11 +73,11 @@ namespace Meltalix.EVA.Tests
         [Fact]
         public void Start_WithWrongEvaApiPassword_SendsNothing()
         {
-            string dir = Guid.NewGuid().ToString("N");
+            string company = Guid.NewGuid().ToString("N");
             using TempDb db = new TempDb();
             using EvaApiServer api = new EvaApiServer();
             Workers row = db.Add(new Workers { UserFk = "ADMIN", PassFk = PassFk });
-            AddClient(db, dir + "A", "EVA-A", "haslo1", true, true);
+            AddClient(db, company + "A", "EVA-A", "haslo1", true, true);
             ContextApp.EvaApiPassword = "zle";
 
             (WorkerResult result, string log) = Run(db, row, api.Url);
