@@ -44,7 +44,7 @@ namespace Meltalix.EVA.Tests
             using (ISession session = db.Factory.OpenSession())
             {
                 List<DaneFaktury> rows = session.Query<DaneFaktury>().ToList();
-                Assert.Equal(2, rows.Count);
+                Assert.Equal(new[] { ".pdf", ".png" }, rows.Select(row => Path.GetExtension(row.PdfName)).OrderBy(e => e));
                 Assert.All(rows, row =>
                 {
                     Assert.Equal(DaneFakturyStatus.NOWY, row.Status);

@@ -5,7 +5,9 @@ using Meltalix.DB.Model;
 using Meltalix.EVA.Events;
 using Meltalix.EVA.Langs;
 using NHibernate;
+using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -22,14 +24,28 @@ namespace Meltalix.EVA.Helpers
             foreach (var k in DataLoaders.LoadKontrahenci(session))
             {
                 ClientPathGenerator gen = new ClientPathGenerator(k, k.ScanSale, false);
+                Dictionary<FileInfo, string> moved = new Dictionary<FileInfo, string>();
                 using (var transaction = session.BeginTransaction())
                 {
-                    ImportFiles(gen, k, session);
-                    transaction.Commit();
+                    try
+                    {
+                        ImportFiles(gen, k, session, moved);
+                        transaction.Commit();
+                    }
+                    catch (Exception ex)
+                    {
+                        transaction.Rollback();
+                        session.Clear();
+                        foreach (var file in moved.Where(f => f.Key.FullName != f.Value))
+                        {
+                            file.Key.MoveTo(file.Value);
+                        }
+                        DoImportFile("Błąd importu [" + k.OptimaLogin + "] " + ex.Message);
+                    }
                 }
             }
         }
-        private void ImportFiles(ClientPathGenerator gen, Kontrahenci k, ISession session)
+        private void ImportFiles(ClientPathGenerator gen, Kontrahenci k, ISession session, Dictionary<FileInfo, string> moved)
         {
             string[] files;
             if (Directory.Exists(gen.DocumentPath))
@@ -61,6 +77,7 @@ namespace Meltalix.EVA.Helpers
                     continue;
                 }
 
+                moved.Add(_fi, _fi.FullName);
                 ScanDocumentCreator.AddScanDoc(k, session, _fi, gen.DoneDirFull, TypRejestruView.Sprzedazy, i);
             }
         }

@@ -11,7 +11,7 @@ namespace Meltalix.EVA.Helpers
         public static void AddScanDoc(Kontrahenci k, ISession session, FileInfo _fi,
             string done_dir, TypRejestruView typ_rej, int i)
         {
-            string dest_file = Path.Combine(done_dir, string.Format("scan_{0}_{1}_{2}.pdf", DateTime.Now.ToString("ddMMyyyy"), DateTime.Now.ToString("hhmmssfff"), i));
+            string dest_file = Path.Combine(done_dir, string.Format("scan_{0}_{1}_{2}{3}", DateTime.Now.ToString("ddMMyyyy"), DateTime.Now.ToString("hhmmssfff"), i, _fi.Extension));
             _fi.MoveTo(dest_file);
             DaneFaktury df = new DaneFaktury
             {
