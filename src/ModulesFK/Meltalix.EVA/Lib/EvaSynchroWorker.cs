@@ -24,7 +24,7 @@ namespace Meltalix.EVA
             try
             {
                 SynchroItem item = new SynchroItem(workerData.UserFk, Common.Functions.Converters.Decrypt(workerData.PassFk), context);
-                item.EvaSynchroEvent += A_EvaSynchroEvent;
+                item.EvaSynchroEvent += Item_EvaSynchroEvent;
                 item.Synchronize();
                 result.Success = true;
             }
@@ -36,7 +36,7 @@ namespace Meltalix.EVA
             return result;
 		}
 
-		private void A_EvaSynchroEvent(EvaSynchroEvent e)
+		private void Item_EvaSynchroEvent(EvaSynchroEvent e)
 		{
             Log.Info(e.Message);
 		}
